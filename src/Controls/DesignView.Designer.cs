@@ -51,6 +51,7 @@ namespace StitchEdit.Controls
             this.designBox.Visible = false;
             this.designBox.Zoom = 1D;
             this.designBox.Click += new System.EventHandler(this.designBox_Click);
+            this.designBox.SizeChanged += new System.EventHandler(this.designBox_SizeChanged);
             // 
             // lblUnits
             // 

@@ -205,16 +205,29 @@ namespace StitchEdit.Emb
             EmbUtil.FixStitchCoords(d);
         }
 
+        /// <summary>
+        /// In each run of consecutive jumps only the last stays, since a jump only moves the
+        /// needle and the run ends where sewing resumes.
+        /// </summary>
         public static void RemoveExtraJumps(EmbDesign d)
         {
+            // Walks backwards so a removal never shifts a stitch still to be tested.
+            for (int i = d.StitchCount - 2; i >= 0; i--)
+            {
+                if (d.GetStitchAt(i).Jump && d.GetStitchAt(i + 1).Jump)
+                {
+                    d.RemoveStitchAt(i);
+                }
+            }
 
+            FixStitchCoords(d);
         }
 
         /// <summary>
         /// A step longer than length on either axis gets count = longer delta / length new
-        /// stitches, which take next's Jump flag. The step uses integer division: from (0, 0) to
-        /// (25, 0) with length 10, count is 2, addX is 25 / 3 = 8, and the new stitches go in at 8
-        /// and 16.
+        /// stitches, which take next's Jump flag. The step is the exact quotient, so no part is
+        /// longer than length: from (0, 0) to (25, 0) with length 10, count is 2, addX is 25 / 3 =
+        /// 8.33, and the new stitches go in at 8 and 16.
         /// </summary>
         public static void SplitStitches(EmbDesign d, int length)
         {
@@ -241,8 +254,8 @@ namespace StitchEdit.Emb
                         count = diffY / length;
                     }
 
-                    double addX = (next.X - prev.X) / (count + 1);
-                    double addY = (next.Y - prev.Y) / (count + 1);
+                    double addX = (double)(next.X - prev.X) / (count + 1);
+                    double addY = (double)(next.Y - prev.Y) / (count + 1);
                     int newX;
                     int newY;
 

@@ -138,6 +138,15 @@ namespace StitchEdit.IO
             //add the last block
             design.Blocks.Add(stitchBlock);            
 
+            return FinishRead(fileName, design);
+        }
+
+        /// <summary>
+        /// Flips the decoded design back, converts its jumps and gives it its colours; DSTDesign.Read
+        /// ends the same way.
+        /// </summary>
+        internal static EmbDesign FinishRead(string fileName, EmbDesign design)
+        {
             //flip design so the stitch coordinates are correct in the file format
             EmbUtil.FlipVert(design);
 

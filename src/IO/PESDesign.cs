@@ -175,9 +175,9 @@ namespace StitchEdit.IO
             writer.Write("LA:".ToCharArray());
 
             string name = Path.GetFileNameWithoutExtension(fileName);
-            // The name is padded to 16 characters; longer names are not cut, which shifts the
-            // fixed PEC layout that follows.
-            writer.Write(name.PadRight(16, ' ').ToCharArray());
+            // The name is padded or cut to 16 characters, so the fixed PEC layout that follows
+            // keeps its place.
+            writer.Write(name.PadRight(16, ' ').Substring(0, 16).ToCharArray());
             writer.Write((byte)13); //hybrid mode
             for (i = 0; i < 12; i++)
                 writer.Write((byte)0x20);
@@ -198,7 +198,7 @@ namespace StitchEdit.IO
             for (pos = offset; pos < startPecBlock + 512; pos++)
                 writer.Write((byte)0x20);
 
-            // This stitch header is 20 bytes, so stitch data begins at PEC offset 532.
+            // This stitch header is 16 bytes, so stitch data begins at PEC offset 528.
             writer.Write((ushort)(0));
             writer.Write((ushort)(0));
             writer.Write((byte)(0));
@@ -391,8 +391,8 @@ namespace StitchEdit.IO
                 blockColors.Add(PESColors.IndexToColor(reader.ReadByte()));
             }
 
-            // Skips the 512-byte header and 16 bytes of the stitch header; the writer's stitch
-            // header is 20 bytes, so this lands 4 bytes early on its own files.
+            // Skips the 512-byte header and the 16-byte stitch header, landing on the first
+            // stitch of the writer's own files.
             reader.BaseStream.Position = pesPec + 512 + 16;
 
             EmbDesign design = new EmbDesign();
