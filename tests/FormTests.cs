@@ -117,19 +117,34 @@ namespace StitchEdit.Tests
         {
             EmbDesign d = Open();
             DesignBox box = Helpers.Find<DesignBox>(view, "designBox");
+            Panel scroll = Helpers.Find<Panel>(view, "scrollBox");
+            // Centred on each axis where the box is smaller than the panel, else at the origin,
+            // once Mono's pending messages are handled.
+            Action centred = () =>
+            {
+                Application.DoEvents();
+                Assert.Equal(new Point(Math.Max(0, (scroll.Width - box.Width) / 2), Math.Max(0, (scroll.Height - box.Height) / 2)), box.Location);
+            };
 
             Click("View", "Zoom In");
             Assert.Equal(1.2, view.Zoom, 6);
             Assert.Equal((int)(d.Width * 1.2) + 1, box.Width);
+            centred();
+            // Scrolled as the user would, then zoomed.
+            scroll.AutoScrollPosition = new Point(100, 0);
+            Helpers.Invoke(view, "viewPort_Scroll", scroll, null);
             Click("View", "Zoom Out");
             Assert.Equal(0.96, view.Zoom, 6);
             Assert.Equal(0.96, Helpers.Find<Ruler>(view, "rulerH").Zoom, 6);
+            centred();
+            // The panel is back at its origin, and the rulers with it.
+            Assert.Equal(0, Helpers.Find<Ruler>(view, "rulerH").Offset);
 
             Click("View", "Fit to Screen");
-            Panel scroll = Helpers.Find<Panel>(view, "scrollBox");
             Assert.True(box.Width <= scroll.Width - 9 && box.Height <= scroll.Height - 9);
-            // The box is centred in the panel once it is smaller.
-            Assert.Equal((scroll.Height - box.Height) / 2, box.Top);
+            centred();
+            Click("Design", "Rotate Left 90");
+            centred();
         }
 
         [Fact]

@@ -88,6 +88,7 @@ namespace StitchEdit.Controls
         public void DesignChanged()
         {
             designBox.DesignChanged();
+            CentreBox();
         }
 
         public void Play()
@@ -165,6 +166,7 @@ namespace StitchEdit.Controls
                 if (value == null) designBox.Visible = false;
                 else designBox.Visible = true;
                 designBox.Design = value;
+                CentreBox();
             }
         }
 
@@ -197,6 +199,7 @@ namespace StitchEdit.Controls
                 rulerH.Zoom = zoom;
                 rulerV.Zoom = zoom;
                 designBox.Zoom = zoom;
+                CentreBox();
             }
         }
 
@@ -268,6 +271,19 @@ namespace StitchEdit.Controls
             designBox.Location = new Point(x, y);
             // Repaints the panel so the area the box moved away from is redrawn.
             scrollBox.Invalidate();
+        }
+
+        /// <summary>
+        /// Mono puts the box back where designBox_SizeChanged placed it after the Width change,
+        /// once its pending messages are handled, so they are handled here and the box placed again.
+        /// The panel is scrolled home first, as the handler places the box relative to it.
+        /// </summary>
+        private void CentreBox()
+        {
+            scrollBox.AutoScrollPosition = Point.Empty;
+            Application.DoEvents();
+            designBox_SizeChanged(designBox, EventArgs.Empty);
+            viewPort_Resize(scrollBox, EventArgs.Empty);
         }
 
         /// <summary>
