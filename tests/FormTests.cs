@@ -227,6 +227,11 @@ namespace StitchEdit.Tests
             Assert.Equal(0, drawn());
             Click("Replay", "Stop");
             Assert.Equal(all, drawn());
+
+            // Taking the design away during replay ends it at the next tick.
+            Click("Replay", "Play");
+            view.Design = null;
+            Helpers.Invoke(box, "redrawTimer_Tick", box, EventArgs.Empty);
         }
 
         [Fact]

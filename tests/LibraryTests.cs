@@ -102,6 +102,15 @@ namespace StitchEdit.Tests
                 Assert.True(Helpers.CountPixels(bm, isColour(Helpers.Blue)) > 0);
                 Assert.Equal(0, Helpers.CountPixels(bm, isColour(Helpers.Red)));
             }
+
+            // A square around the origin fills the image from its left and top edges.
+            EmbDesign square = new EmbDesign();
+            square.Blocks.Add(new Block(Helpers.Red));
+            foreach (Point p in new[] { new Point(-100, -100), new Point(100, -100), new Point(100, 100), new Point(-100, 100), new Point(-100, -100) })
+                square.Blocks[0].AddStitch(p.X, p.Y, false);
+            Bitmap framed = EmbGraphics.ToImage(square, 64, 64);
+            Assert.True(isColour(Helpers.Red)(framed.GetPixel(0, 48)));
+            Assert.True(isColour(Helpers.Red)(framed.GetPixel(48, 0)));
         }
 
         [Fact]

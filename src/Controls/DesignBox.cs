@@ -184,7 +184,8 @@ namespace StitchEdit.Controls
 		/// </summary>
 		private void redrawTimer_Tick(object sender, System.EventArgs e)
 		{
-			if (stitchesToDraw >= design.StitchCount)
+			// A design taken away during replay ends the replay.
+			if (design == null || stitchesToDraw >= design.StitchCount)
 			{
 				redrawTimer.Stop();
 				return;

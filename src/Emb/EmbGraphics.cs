@@ -35,9 +35,9 @@ namespace StitchEdit.Emb
             // Clear drawing canvas to white
             g.Clear(Color.White);
 
-            // DrawDesign multiplies coordinates by scale but never shifts them, so centring comes
-            // only from this transform.
-            g.TranslateTransform(offsetX, offsetY);
+            // DrawDesign multiplies coordinates by scale but never shifts them, so this transform
+            // also moves the design's smallest X and Y to the image's offset.
+            g.TranslateTransform(offsetX - (float)(scale * d.MinX), offsetY - (float)(scale * d.MinY));
 
             DrawDesign(d, scale, g);
             // The Graphics is released here; the returned Bitmap belongs to the caller.

@@ -80,6 +80,9 @@ namespace StitchEdit.IO
                         prevY = sti.Y;
                     }                   
                 }
+                // An empty block gets a colour change of its own, so the .rgb colours stay in step.
+                if (firstSaved && block.Stitches.Count == 0)
+                    writer.Write(new byte[] { 0x80, 1, 0, 0 });
                 firstSaved = true;   
             }
 

@@ -91,7 +91,6 @@ namespace StitchEdit.IO
                     {
                         // The marker's first byte is the block number; the reader uses that byte
                         // as the index into the colour table.
-                        blockCount++;
                         writer.Write((byte)blockCount);                        
                         for (k = 0; k < 7; k++)
                             writer.Write((byte)0);
@@ -101,14 +100,16 @@ namespace StitchEdit.IO
 
                         firstSaved = false;
                     }
-                    // Coordinates are scaled by 153.6 per design unit, so 10 becomes 1536;
-                    // negative values wrap once cast to uint.
-                    writer.Write((uint)System.Math.Round(sti.X * 153.6)); //X
-                    writer.Write((uint)System.Math.Round(sti.Y * 153.6)); //Y
+                    // Coordinates are scaled by 153.6 per design unit, so 10 becomes 1536, and
+                    // written as signed 32-bit values.
+                    writer.Write((int)System.Math.Round(sti.X * 153.6)); //X
+                    writer.Write((int)System.Math.Round(sti.Y * 153.6)); //Y
                     // Flag 0 marks an ordinary stitch; the last of these is later overwritten with
                     // 4.
                     writer.Write((byte)0);
                 }
+                // Counted for every block, empty ones too, so later markers keep their colours.
+                blockCount++;
                 firstSaved = true;
             }            
 
@@ -191,8 +192,8 @@ namespace StitchEdit.IO
                 // Steps back one byte so the X value is read starting from the byte just read as
                 // jump.
                 reader.BaseStream.Position -= 1;
-                x = reader.ReadUInt32();
-                y = reader.ReadUInt32();
+                x = reader.ReadInt32();
+                y = reader.ReadInt32();
                 count = reader.ReadByte();
                 // A flag of 3 closes the current block and opens a new one; its colour comes from
                 // the table by block number, or is black if the number is out of range.

@@ -175,9 +175,9 @@ namespace StitchEdit.IO
             writer.Write("LA:".ToCharArray());
 
             string name = Path.GetFileNameWithoutExtension(fileName);
-            // The name is padded or cut to 16 characters, so the fixed PEC layout that follows
-            // keeps its place.
-            writer.Write(name.PadRight(16, ' ').Substring(0, 16).ToCharArray());
+            // The name is padded or cut to 16 characters of one byte each, so the fixed PEC layout
+            // that follows keeps its place.
+            writer.Write(System.Text.Encoding.ASCII.GetBytes(name.PadRight(16, ' ').Substring(0, 16)));
             writer.Write((byte)13); //hybrid mode
             for (i = 0; i < 12; i++)
                 writer.Write((byte)0x20);
@@ -247,9 +247,10 @@ namespace StitchEdit.IO
                             int f1 = dx / 256;
                             if (dx < 0)
                             {
-                                // For negatives, 15 + dx/256 keeps the high part within the low
-                                // four bits; e.g. -100 gives b0 15, b1 156, and so 0x8F.
-                                b0 = f1 + 15;
+                                // For negatives, the high part is that of dx + 4096, which keeps it
+                                // within the low four bits; e.g. -100 gives b0 15, b1 156, and so
+                                // 0x8F, and -256 gives b0 15, b1 256, written as 0.
+                                b0 = (dx + 4096) / 256;
                                 if (f1 < 0)
                                     b1 = (dx % 256) + 256;
                                 else
@@ -290,7 +291,7 @@ namespace StitchEdit.IO
                             int f1 = dy / 256;
                             if (dy < 0)
                             {
-                                b0 = f1 + 15;
+                                b0 = (dy + 4096) / 256;
                                 if (f1 < 0)
                                     b1 = (dy % 256) + 256;
                                 else
@@ -337,11 +338,10 @@ namespace StitchEdit.IO
 
             //set the blocks in the pec data from the PES header data            
             long pecEnd = writer.BaseStream.Position;
-            // Two bytes into the stitch header, writes the stitch data length, then overwrites its
-            // top byte with 0x31.
+            // Two bytes into the stitch header, writes the length from the header's start to the
+            // preview images, then overwrites its top byte with 0x31.
             writer.BaseStream.Position = startPecBlock + 514;
-            // As written this adds 514 rather than subtracting it.
-            writer.Write((uint)(pecEnd - startPecBlock + 514));
+            writer.Write((uint)(pecEnd - startPecBlock - 512));
             writer.BaseStream.Position -= 1;
             writer.Write((byte)0x31);
 
